@@ -88,5 +88,4 @@ public class XmlReaderTests
         Assert.False(odd.flag);
         Assert.Equal(0L, odd.unsupported);
     }
-
 }
