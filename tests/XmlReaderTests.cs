@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using LanbeRa;
 using Xunit;
 
@@ -57,8 +58,17 @@ public class XmlReaderTests
             + "<row id=\"8\" count=\"1\" name=\"Bronze\" weight=\"2\" active=\"1\" level=\"1\" slot=\"1\" rate=\"1\" tier=\"1\" delta=\"1\" />"
             + "</table>";
         Dictionary<int, Record> records = new Dictionary<int, Record>();
-
-        Assert.Empty(ReadLoggingErrors(xml, records));
+        CultureInfo culture = CultureInfo.CurrentCulture;
+        // A culture with a decimal comma must not change how the table's decimals read.
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+        try
+        {
+            Assert.Empty(ReadLoggingErrors(xml, records));
+        }
+        finally
+        {
+            CultureInfo.CurrentCulture = culture;
+        }
 
         Assert.Equal(new[] { 7, 8 }, records.Keys);
         Record gold = records[7];

@@ -1,5 +1,6 @@
 using System.Reflection;
 using System.Collections.Generic;
+using System.Globalization;
 
 namespace LanbeRa
 {
@@ -18,9 +19,9 @@ namespace LanbeRa
                 var objType = typeof(TRECORD);
                 var members = objType.GetFields();
                 var len = members.Length;
-                // A reference type gets a new record for each node; a value type keeps its default
-                // value.
-                TRECORD inst = default(TRECORD);
+                // A reference type gets a new record for each node; a value type starts from its
+                // default value, boxed once so that the fields set below stay in it.
+                object inst = default(TRECORD);
                 if(inst!=null)
                     inst = default(TRECORD);
                 else
@@ -36,7 +37,7 @@ namespace LanbeRa
                 }
                 // The key field is read after all fields are set. Its value must unbox to exactly
                 // TKEY, and a duplicate key makes Add throw.
-                dictRecord.Add((TKEY)objType.GetField(keyName).GetValue(inst), inst);
+                dictRecord.Add((TKEY)objType.GetField(keyName).GetValue(inst), (TRECORD)inst);
 			}
         }
 
@@ -49,8 +50,8 @@ namespace LanbeRa
 
             bool parsed = false;
             
-            // Numbers parse with the current culture. A failed parse still stores 0 and returns
-            // false.
+            // Integers parse with the current culture; float and double always take a point as the
+            // decimal separator. A failed parse still stores 0 and returns false.
             if(fi.FieldType == typeof(int))
             {
                 int nValue = 0;
@@ -71,7 +72,7 @@ namespace LanbeRa
             else if (fi.FieldType == typeof(float))
             {
                 float nValue = 0;
-                parsed = float.TryParse(data, out nValue);
+                parsed = float.TryParse(data, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out nValue);
                 fi.SetValue(obj, nValue);
             }
             else if (fi.FieldType == typeof(bool))
@@ -106,7 +107,7 @@ namespace LanbeRa
             else if (fi.FieldType == typeof(double))
             {
                 double nValue = 0;
-                parsed = double.TryParse(data, out nValue);
+                parsed = double.TryParse(data, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out nValue);
                 fi.SetValue(obj, nValue);
             }
             else if (fi.FieldType == typeof(byte))
