@@ -37,18 +37,18 @@ namespace LanbeRa
         public static void CreateSingleton()
         {
             // A second call keeps the existing instance.
-            if (null == ms_instace)
+            if (null == ms_instance)
             {
-                ms_instace = new T();
+                ms_instance = new T();
             }
         }
         public static void DestroySingleton()
         {
-            if (ms_instace != null)
+            if (ms_instance != null)
             {
                 // Only the reference is dropped. Intance returns null until CreateSingleton is
                 // called again.
-                ms_instace = default(T);
+                ms_instance = default(T);
             }
         }
 
@@ -56,11 +56,11 @@ namespace LanbeRa
         {
             get
             {
-                return ms_instace;
+                return ms_instance;
             }
         }
 
-        private static T ms_instace = default(T);
+        private static T ms_instance = default(T);
     }
 
     //class定义,继承MonoBehaviour
