@@ -22,9 +22,7 @@ namespace LanbeRa
                 // A reference type gets a new record for each node; a value type starts from its
                 // default value, boxed once so that the fields set below stay in it.
                 object inst = default(TRECORD);
-                if(inst!=null)
-                    inst = default(TRECORD);
-                else
+                if(inst==null)
                     inst = new TRECORD();
                 for(int i = 0; i < len;++i)
                 {
