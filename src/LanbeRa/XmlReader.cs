@@ -81,7 +81,7 @@ namespace LanbeRa
                 {
                     int nValue2 = 0;
                     parsed = int.TryParse(data, out nValue2);
-                    nValue = nValue2 != 0 ? true : false;
+                    nValue = nValue2 != 0;
                     fi.SetValue(obj, nValue);
                 }
                 else
